@@ -44,7 +44,7 @@ namespace SimpleDTSAlgorithmCLI
         /// </summary>
         private void CheckMaxColorLineConfigurationsViolationsPerSequence()
         {
-            var sequenceCounter = 1;
+            var sequenceCounter = 0;
             foreach (var sequenceGroup in _solution.SequenceGroups)
             {
                 // Tuple compares by value, so a repeated pair is added only once.
@@ -63,7 +63,6 @@ namespace SimpleDTSAlgorithmCLI
                 }
                 if (allCombinations.Count > _instance.MaxColorLineConfigurationsPerJob)
                 {
-                    // Groups are numbered from 1 here, unlike the other checks.
                     Console.WriteLine("Too many color line combinations in sequence group {0}, total combinations: {1}, allowed maximum: {2}", sequenceCounter, allCombinations.Count, _instance.MaxColorLineConfigurationsPerJob);
                     _totalViolations++;
                 }
@@ -254,10 +253,9 @@ namespace SimpleDTSAlgorithmCLI
                 var program = sequenceGroup.ProgramId;
                 var simpleProgram = _instance.Programs[program];
                 // The group's running time is added before its demands are met, so tardiness is
-                // measured at the end of the group. CycleTime * cycles is int arithmetic before it
-                // is widened.
-                totalMakespan += simpleProgram.CycleTime * cycles;
-                makespanWithoutSetup += simpleProgram.CycleTime * cycles;
+                // measured at the end of the group. CycleTime * cycles is taken in long arithmetic.
+                totalMakespan += (long)simpleProgram.CycleTime * cycles;
+                makespanWithoutSetup += (long)simpleProgram.CycleTime * cycles;
                 if (currentProgram != -1)
                 {
                     if (currentProgram == program)

@@ -65,7 +65,7 @@ namespace SimpleDTSAlgorithm.Types
             foreach (var sequenceGroup in SequenceGroups)
             {
                 output += "-------------------------------\n";
-                // Groups are numbered from 1 here, but most validator messages number them from 0.
+                // Groups are numbered from 1 here, but the validator messages number them from 0.
                 output += "SequenceGroup " + ++groupCounter + ":\n";
                 output += "  Program: " + sequenceGroup.ProgramId + "\n";
                 output += "  Cycles: " + sequenceGroup.Cycles + "\n";

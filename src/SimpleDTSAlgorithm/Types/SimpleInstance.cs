@@ -66,11 +66,10 @@ namespace SimpleDTSAlgorithm.Types
         /// </summary>
         public static SimpleInstance DeserializeInstance(string fileName)
         {
-            var file = File.OpenText(fileName);
+            using var file = File.OpenText(fileName);
             // Ignores any $type metadata, so the file can only produce these model types.
             var serializer = new JsonSerializer { TypeNameHandling = TypeNameHandling.None };
             var instance = (SimpleInstance)serializer.Deserialize(file, typeof(SimpleInstance));
-            // The reader is not closed if deserialisation throws.
             file.Close();
             return instance;
         }

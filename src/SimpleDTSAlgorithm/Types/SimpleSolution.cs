@@ -50,7 +50,7 @@ namespace SimpleDTSAlgorithm.Types
         /// </summary>
         public static ISimpleSolution DeserializeSolution(string fileName)
         {
-            var file = File.OpenText(fileName);
+            using var file = File.OpenText(fileName);
             var serializer = new JsonSerializer { TypeNameHandling = TypeNameHandling.None };
             var solution = (SimpleSolution)serializer.Deserialize(file, typeof(SimpleSolution));
             file.Close();

@@ -25,9 +25,6 @@ namespace SimpleDTSAlgorithm.Types
             if (other == null) return;
             ProgramId = other.ProgramId;
             Cycles = other.Cycles;
-            // Overwritten straight away by the deep copy below.
-            Sequences = other.Sequences;
-            
             // Copies each sequence so the new group shares no mutable MouldQty with the source.
             Sequences = new List<SimpleSequence>();
             foreach (var s in other.Sequences)

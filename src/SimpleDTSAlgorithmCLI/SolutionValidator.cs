@@ -250,15 +250,15 @@ namespace SimpleDTSAlgorithmCLI
             foreach (var sequenceGroup in _solution.SequenceGroups)
             {
                 var cycles = sequenceGroup.Cycles;
-                var program = sequenceGroup.ProgramId;
-                var simpleProgram = _instance.Programs[program];
+                var programId = sequenceGroup.ProgramId;
+                var simpleProgram = _instance.Programs[programId];
                 // The group's running time is added before its demands are met, so tardiness is
                 // measured at the end of the group. CycleTime * cycles is taken in long arithmetic.
                 totalMakespan += (long)simpleProgram.CycleTime * cycles;
                 makespanWithoutSetup += (long)simpleProgram.CycleTime * cycles;
                 if (currentProgram != -1)
                 {
-                    if (currentProgram == program)
+                    if (currentProgram == programId)
                     {
                         // Same program again only needs a sequence setup. With cycle time 10, 3
                         // cycles and setup 5, the second group ends at 30 + 5 + 30 = 65.
@@ -270,7 +270,7 @@ namespace SimpleDTSAlgorithmCLI
                     }
                 }
 
-                currentProgram = program;
+                currentProgram = programId;
                 foreach (var sequence in sequenceGroup.Sequences)
                 {
                     var colorId = sequence.ColorId;
